@@ -173,7 +173,7 @@ public class ShopSkills : MonoBehaviour
 			specsText.text = "<color=#93FE3A>'Flying dagger lv.1'</color>  damage <color=#FE2143>66-122</color>  cooldown <color=#93FE3A>17.2sec</color>";
 			break;
 		case 19:
-			specsText.text = "<color=#93FE3A>'Flying dagger lv.2v</color>  damage <color=#FE2143>118-218</color>  cooldown <color=#93FE3A>30.7sec</color>";
+			specsText.text = "<color=#93FE3A>'Flying dagger lv.2'</color>  damage <color=#FE2143>118-218</color>  cooldown <color=#93FE3A>30.7sec</color>";
 			break;
 		case 20:
 			specsText.text = "<color=#93FE3A>'Nemesis lv.1'</color>  damage <color=#FE2143>132-245</color>  cooldown <color=#93FE3A>29.9sec</color>";
