@@ -354,6 +354,7 @@ class HeroClips : MonoBehaviour
 		int attack = animator.GetInteger("Attack");
 		if (attack == 0 || Time.timeScale == 0)
 			return;
+		Console.WriteLine("clip: hero attack " + attack);
 		Hero hero = GetComponent<Hero>();
 		hero.PlaySound(0);
 		hero.Damage(attack);
@@ -370,6 +371,7 @@ class EnemyClips : MonoBehaviour
 		if (!animator.GetBool("Attack") || Time.timeScale == 0)
 			return;
 		animator.ResetTrigger("Attack");
+		Console.WriteLine("clip: enemy attack " + animator.GetInteger("Skill"));
 		Enemy enemy = GetComponent<Enemy>();
 		enemy.PlaySound();
 		enemy.Damage();

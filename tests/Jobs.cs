@@ -9,7 +9,7 @@ public class Jobs : Play
 	[Fact]
 	public void MainMenu()
 	{
-		Start();
+		Assert.DoesNotContain("ad:", Start());
 		Assert.Equal(Progress(), Stats);
 		Assert.False(GameObject.Find("Survival").GetComponent<Button>().interactable);
 		Type("key Escape");
@@ -147,18 +147,21 @@ public class Jobs : Play
 	[Fact]
 	public void PickUps()
 	{
-		Start(Progress((1, 7), (4, 25)));
+		Start(Progress((1, 7), (3, 0), (4, 25)));
 		Type(ToFight);
 		for (int i = 0; i < 8 && !(Shown("Coin(Clone)") && Shown("Heart(Clone)")); i++)
 			Type("HudManager.ClickedButton 0", "wait 3.6");
+		while (Health("Hero") > 720)
+			Type("wait 1");
 		Type("click Coin(Clone)");
 		Assert.Equal(11, Stats[10]);
 		Assert.Equal(("$11", "$1"), (TextOf("Gold"), TextOf("CoinTextText")));
 		Assert.False(Shown("Coin(Clone)"));
 		int before = Health("Hero");
 		Type("click Heart(Clone)");
-		int after = Health("Hero"), healed = int.Parse(TextOf("HealText"));
-		Assert.True(after == 800 ? healed == 0 : healed >= 40 && healed < 80 && after == before + healed);
+		int healed = int.Parse(TextOf("HealText"));
+		Assert.InRange(healed, 40, 79);
+		Assert.Equal(before + healed, Health("Hero"));
 	}
 
 	[Fact]
@@ -188,6 +191,7 @@ public class Jobs : Play
 	public void Survival()
 	{
 		Start(Progress((3, 34), (12, 9)));
+		Assert.True(GameObject.Find("Survival").GetComponent<Button>().interactable);
 		Assert.Contains("scene: Level9", Type("Main.LoadSurvival"));
 		Assert.Equal(9, Stats[13]);
 		Animator enemy = GameObject.Find("Enemy").GetComponent<Animator>();
