@@ -83,14 +83,9 @@ public class Jobs : Play
 	[Fact]
 	public void SkillLoadout()
 	{
-		int[] bought = new int[25];
-		bought[0] = 1;
-		Start(Progress(), bought);
-		Type("Main.LoadShop", "Comix.LoadLevel", "Shop.OpenWindow 1");
+		OpenActiveSkillsWithKatana2();
 		Type("ShopSkills.DragStart Skill1", "mouse 640 600", "ShopSkills.Dragging Skill1", "ShopSkills.Drop Skill1");
-		RectTransform katana = GameObject.Find("Skill1").GetComponent<RectTransform>();
-		Assert.Equal("Active", katana.parent.name);
-		Assert.Equal(katana.GetComponent<DragObject>().firstPosition, (Vector2)katana.anchoredPosition);
+		AssertBackInItsWindow("Skill1", "Active");
 		Type("ShopSkills.DragStart Skill2");
 		Assert.Equal("<color=#93FE3A>'Katana lv.2'</color>  damage <color=#FE2143>48-89</color>  cooldown <color=#93FE3A>9.4sec</color>", TextOf("Specs"));
 		Type("mouse 400 100", "ShopSkills.Dragging Skill2", "ShopSkills.Drop Skill2");

@@ -62,6 +62,22 @@ public abstract class Play : IDisposable
 	protected static readonly string[] ToPicker = { "Main.LoadShop", "Comix.LoadLevel", "Shop.LoadLevel 4Victims" };
 	protected static readonly string[] ToFight = { "Main.LoadShop", "Comix.LoadLevel", "Shop.LoadLevel 4Victims", "Victims.GoGame true" };
 
+	// A first run's save with 'Katana lv.2' bought, in the shop's Active window.
+	protected void OpenActiveSkillsWithKatana2()
+	{
+		int[] bought = new int[25];
+		bought[0] = 1;
+		Start(Progress(), bought);
+		Type("Main.LoadShop", "Comix.LoadLevel", "Shop.OpenWindow 1");
+	}
+
+	protected static void AssertBackInItsWindow(string skill, string window)
+	{
+		RectTransform icon = GameObject.Find(skill).GetComponent<RectTransform>();
+		Assert.Equal(window, icon.parent.name);
+		Assert.Equal(icon.GetComponent<DragObject>().firstPosition, (Vector2)icon.anchoredPosition);
+	}
+
 	protected static int[] Stats => ES2.LoadArray<int>("impStats");
 	protected static bool Shown(string name) => GameObject.Find(name) != null;
 	protected static string TextOf(string name) => GameObject.Find(name).GetComponent<Text>().text;

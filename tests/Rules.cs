@@ -24,15 +24,10 @@ public class Rules : Play
 	[Fact]
 	public void ASkillWithNoFreeSlotOrUnderALockStaysOut()
 	{
-		int[] bought = new int[25];
-		bought[0] = 1;
-		Start(Progress(), bought);
-		Type("Main.LoadShop", "Comix.LoadLevel", "Shop.OpenWindow 1");
+		OpenActiveSkillsWithKatana2();
 		Assert.Contains("not clickable", Type("ShopSkills.DragStart Skill3"));
 		Type("ShopSkills.DragStart Skill2", "mouse 400 100", "ShopSkills.Dragging Skill2", "ShopSkills.Drop Skill2");
-		RectTransform icon = GameObject.Find("Skill2").GetComponent<RectTransform>();
-		Assert.Equal("Active", icon.parent.name);
-		Assert.Equal(icon.GetComponent<DragObject>().firstPosition, (Vector2)icon.anchoredPosition);
+		AssertBackInItsWindow("Skill2", "Active");
 		Type("Shop.LoadLevel 3Shop");
 		Assert.Equal(new[] { 1, 5, 9, 13, 26 }, Stats[5..10]);
 	}
