@@ -90,9 +90,10 @@ public static class Player
 		MethodInfo method = target?.GetType().GetMethods().FirstOrDefault(m => m.Name == names.Last() && m.GetParameters().Length == (arg == null ? 0 : 1));
 		if (method == null)
 			throw new ArgumentException("nothing active answers " + command);
-		if (gates.TryGetValue((command + " " + arg).Trim().ToLowerInvariant(), out Func<bool> open) && !open())
+		string click = (command + " " + arg).Trim();
+		if (gates.TryGetValue(click.ToLowerInvariant(), out Func<bool> open) && !open())
 		{
-			Console.WriteLine("not clickable: " + (command + " " + arg).Trim());
+			Console.WriteLine("not clickable: " + click);
 			return;
 		}
 		Type parameter = method.GetParameters().FirstOrDefault()?.ParameterType;

@@ -46,10 +46,10 @@ namespace UnityEngine
 		public static bool operator ==(Object a, Object b) => Dead(a) ? Dead(b) : ReferenceEquals(a, b);
 		public static bool operator !=(Object a, Object b) => !(a == b);
 
-		internal void Send(string message, params object[] args)
+		internal object Send(string message, params object[] args)
 		{
 			MethodInfo m = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			m?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : args, null);
+			return m?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : args, null);
 		}
 	}
 
@@ -149,7 +149,7 @@ namespace UnityEngine
 
 		public void StartCoroutine(string methodName)
 		{
-			Engine.Run(this, methodName, (IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null));
+			Engine.Run(this, methodName, (IEnumerator)Send(methodName));
 		}
 
 		public void StopCoroutine(string methodName) => Engine.routines.RemoveAll(r => r.owner == this && r.name == methodName);
