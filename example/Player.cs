@@ -170,7 +170,7 @@ public static class Player
 		Shop shop = Add<Shop>("Shop");
 		shop.gameObject.AddComponent<AudioSource>();
 		shop.sounds = Clips("Click", "Buy");
-		Transform[] windows = new[] { "Stats", "Active", "Passive", "Mega" }.Select((n, i) => Rect(n, null, Screen.width / 2, Screen.height / 2, i == 0)).ToArray();
+		Transform[] windows = new[] { "Stats", "Active", "Passive", "Mega" }.Select((n, i) => Rect(n, null, Screen.width / 2, Screen.height / 2 + 100, i == 0)).ToArray();
 		GameObject notification = Go("Notification", null, false);
 		shop.windows = windows.Select(w => w.gameObject).Concat(new[] { notification, Icon("GoldIcon", notification.transform), Icon("BloodIcon", notification.transform) }).ToArray();
 		shop.notificationTexts = new[] { Label("Description", notification.transform), Label("Price", notification.transform), Label("Gold"), Label("Blood") };

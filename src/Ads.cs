@@ -69,10 +69,13 @@ public class Ads : MonoBehaviour
 
     public void show()
     {
-        // Each call builds a fresh interstitial and request.
+        // Each call builds a fresh interstitial and request, and releases the one before.
+        if (reklamObjesi != null)
+            reklamObjesi.Destroy();
         reklamObjesi = new GoogleMobileAds.Api.InterstitialAd(caPub);
         GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
         reklamObjesi.LoadAd(request);
+        StopCoroutine("ReklamiGoster");
         StartCoroutine("ReklamiGoster");
     }
 

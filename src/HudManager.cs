@@ -283,8 +283,8 @@ public class HudManager : MonoBehaviour
 			heroCurrentHealth += healValue;
 			if(heroCurrentHealth > heroStartingHealth) 
 			{
+				healValue -= heroCurrentHealth - heroStartingHealth;
 				heroCurrentHealth = heroStartingHealth;
-				healValue = 0;
 			}
 			SetHeroStats();
 			damager.SendDamage(new Vector2(-4f, -1f), 3, healValue);

@@ -15,8 +15,8 @@ public class ShopSkills : MonoBehaviour
 		{
 			if(shopScript.webstorageStats[i] != 0)
 			{
-				allDrags[shopScript.webstorageStats[i]-1].anchoredPosition = skillImages[i-5].anchoredPosition;
 				allDrags[shopScript.webstorageStats[i]-1].SetParent(activeSkills);
+				allDrags[shopScript.webstorageStats[i]-1].anchoredPosition = skillImages[i-5].anchoredPosition;
 			}
 		}
 	}

@@ -23,6 +23,7 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) => client.LoadAd(request);
 		public bool IsLoaded() => client.IsLoaded();
 		public void Show() => client.ShowInterstitial();
+		public void Destroy() => client.DestroyInterstitial();
 	}
 }
 
