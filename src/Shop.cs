@@ -264,19 +264,19 @@ public class Shop : MonoBehaviour
 		switch (i) 
 		{
 		case 0:
-			SetNotificationTexts("Upgrade Damage", webstorageStats[i]*20, true);
+			SetNotificationTexts("Upgrade Damage", webstorageStats[i]*statPriceValues[i], true);
 			break;
 		case 1:
-			SetNotificationTexts("Upgrade Health", webstorageStats[i]*20, true);
+			SetNotificationTexts("Upgrade Health", webstorageStats[i]*statPriceValues[i], true);
 			break;
 		case 2:
-			SetNotificationTexts("Upgrade Critical Chance", webstorageStats[i]*15, true);
+			SetNotificationTexts("Upgrade Critical Chance", webstorageStats[i]*statPriceValues[i], true);
 			break;
 		case 3:
-			SetNotificationTexts("Upgrade Dodge Chance", webstorageStats[i]*15, true);
+			SetNotificationTexts("Upgrade Dodge Chance", webstorageStats[i]*statPriceValues[i], true);
 			break;
 		case 4:
-			SetNotificationTexts("Upgrade Bonus Drop Chance", webstorageStats[i]*25, true);
+			SetNotificationTexts("Upgrade Bonus Drop Chance", webstorageStats[i]*statPriceValues[i], true);
 			break;
 		}
 	}
