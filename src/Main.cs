@@ -11,7 +11,7 @@ public class Main : MonoBehaviour
 
 	void Start ()
 	{
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		if(!ES2.Exists("impStats"))
 		{
