@@ -22,7 +22,7 @@ public class Collectables : MonoBehaviour {
     void OnMouseDown()
     {
         // Report before deactivating; OnMouseDown needs a collider.
-        hudder.ClickedCollectables((Vector2)transform.position, health);
+        hudder.ClickedCollectables(transform.position, health);
         gameObject.SetActive(false);
     }
 }

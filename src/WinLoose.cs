@@ -70,11 +70,9 @@ public class WinLoose : MonoBehaviour
 		}
 
 
-		// The int overload excludes 4, so K is 0..3. A 3 matches no case and keeps the initial
-		// link and the current icon.
-		int K = Random.Range(0, 4);						// выбираем рекламную игру
-
-		switch(K)
+		// The int overload excludes 4, so the pick is 0..3. A 3 matches no case and keeps the
+		// initial link and the current icon.
+		switch(Random.Range(0, 4))						// выбираем рекламную игру
 		{
 		case 0: SetRandomGame(0, "market://details?id=com.elrerex.braveboyhd"); break;
 		case 1: SetRandomGame(1, "market://details?id=com.elrerex.nightmare"); break;
