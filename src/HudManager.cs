@@ -61,7 +61,7 @@ public class HudManager : MonoBehaviour
 			else
 			{
 				skillButtons[i-5].image.sprite = skillSprites[webstorageStats[i]-1];
-				cooldowns[i-5].GetComponent<Animator>().speed = 1 / SetCooldownTime(webstorageStats[i]);
+				cooldowns[i-5].GetComponent<Animator>().speed = 1 / GetCooldownTime(webstorageStats[i]);
 			}
 		}
 		
@@ -100,7 +100,7 @@ public class HudManager : MonoBehaviour
 	}
 	
 	//Every skill cooldown time (like 20second etc.)
-	float SetCooldownTime(int i)
+	float GetCooldownTime(int i)
 	{
 		switch (i)
 		{

@@ -75,20 +75,20 @@ public class Victims : MonoBehaviour
 
 		switch(webstorageStats[13])						// меняем текст о название, жизни и урона в зависимости от уровня
 		{
-		case 0: SetTextFiles("IRON MANTIS", "350", "21-29"); break;
-		case 1: SetTextFiles("CROOK BACK", "700", "38-52"); break;
-		case 2: SetTextFiles("CHIMERA", "2500", "43-57"); break;
-		case 3: SetTextFiles("MOLOCH", "5500", "51-69"); break;
-		case 4: SetTextFiles("SATELLITE", "12000", "55-75"); break;
-		case 5: SetTextFiles("OPHIDIAN", "15000", "64-86"); break;
-		case 6: SetTextFiles("BLOOD GUARD", "20000", "72-98"); break;
-		case 7: SetTextFiles("COLOSSUS", "35000", "94-126"); break;
-		case 8: SetTextFiles("AZHTRON", "50000", "108-193"); break;
+		case 0: SetTexts("IRON MANTIS", "350", "21-29"); break;
+		case 1: SetTexts("CROOK BACK", "700", "38-52"); break;
+		case 2: SetTexts("CHIMERA", "2500", "43-57"); break;
+		case 3: SetTexts("MOLOCH", "5500", "51-69"); break;
+		case 4: SetTexts("SATELLITE", "12000", "55-75"); break;
+		case 5: SetTexts("OPHIDIAN", "15000", "64-86"); break;
+		case 6: SetTexts("BLOOD GUARD", "20000", "72-98"); break;
+		case 7: SetTexts("COLOSSUS", "35000", "94-126"); break;
+		case 8: SetTexts("AZHTRON", "50000", "108-193"); break;
 		}
 	}
 
 
-	private void SetTextFiles(string name, string health, string attack)				// присваиваем тексту значения о враге
+	private void SetTexts(string name, string health, string attack)				// присваиваем тексту значения о враге
 	{
 		textes[0].text = name;
 		textes[1].text = health;
